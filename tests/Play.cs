@@ -31,7 +31,7 @@ static class Play
 
     public static GameObject Find(string name, int n = 1) => Program.Find(name, n);
 
-    public static T Get<T>(string name) => Find(name).GetComponent<T>();
+    public static T Get<T>(string name, int n = 1) => Find(name, n).GetComponent<T>();
 
     /// <summary>What the game wrote to the log while the commands ran.</summary>
     public static string Log(Action action)
