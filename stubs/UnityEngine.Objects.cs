@@ -144,8 +144,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject() : this("New Game Object") { }
-
         internal void Attach(Component c)
         {
             c.gameObject = this;
@@ -176,7 +174,7 @@ namespace UnityEngine
             if (destroyed) return;
             foreach (var child in transform.children.ToList()) child.gameObject.Kill();
             destroyed = true;
-            foreach (var c in components)
+            foreach (var c in components.ToList())
             {
                 c.destroyed = true;
                 (c as MonoBehaviour)?.Sync();
