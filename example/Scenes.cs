@@ -71,7 +71,7 @@ public static class Scenes
         var hands = MakeGraphic<Image>("Hands", deck.transform, Color.white);
         hands.gameObject.SetActive(false);
         var infoLabel = Add<InfoLabel>("InfoLabel", canvas);
-        Set(infoLabel, "infoDisplay", Text("InfoText", infoLabel.transform, ""), "fadeDuration", 0.2f, "hideOnStart", true);
+        Set(infoLabel, "infoDisplay", Text("InfoText", infoLabel.transform, "..."), "fadeDuration", 0.2f, "hideOnStart", true);
         var templates = Make("Templates", null);
         templates.SetActive(false);
         Set(deck, "xPosLimit", 500f, "cardPrefab", CardTemplate(templates.transform, infoLabel), "shuffleAnimation", hands,

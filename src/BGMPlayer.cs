@@ -19,6 +19,8 @@ public class BGMPlayer : MonoBehaviour
     private static EventInstance musicEventInstance;
 
     private static float baseVolume;
+
+    private Coroutine volumeRoutine;
     
     private void Start()
     {
@@ -52,7 +54,9 @@ public class BGMPlayer : MonoBehaviour
 
     public void FadeStopMusic(float duration)
     {
-        StartCoroutine(FadeVolume(duration));
+        // Stops a fade still running, so the two cannot fight over the volume.
+        if (volumeRoutine != null) StopCoroutine(volumeRoutine);
+        volumeRoutine = StartCoroutine(FadeVolume(duration));
     }
 
     IEnumerator FadeVolume(float duration)
@@ -80,7 +84,8 @@ public class BGMPlayer : MonoBehaviour
     public void ResumeMusic(float fadeInDuration)
     {
         musicEventInstance.setPaused(false);
-        StartCoroutine(RestoreVolume(fadeInDuration));
+        if (volumeRoutine != null) StopCoroutine(volumeRoutine);
+        volumeRoutine = StartCoroutine(RestoreVolume(fadeInDuration));
     }
 
     IEnumerator RestoreVolume(float duration)

@@ -26,9 +26,9 @@ public class InfoLabel : MonoBehaviour
 
         if (hideOnStart)
         {
-            // Passing the empty string makes the text check in Hide match at startup, so the label
-            // fades out.
-            Hide("");
+            // Passing the text on display makes the text check in Hide match at startup, whatever
+            // placeholder it holds, so the label fades out.
+            Hide(infoDisplay.text);
         }
     }
 

@@ -36,8 +36,8 @@ public class LanguageController : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits about 1.33 seconds of frame time. Then it makes every button clickable and wires each
-    /// click to confirm the choice and fade the menu out.
+    /// Fades the buttons in over about 1.33 seconds of frame time. Then it makes every button
+    /// clickable and wires each click to confirm the choice and fade the menu out.
     /// </summary>
     public IEnumerator ShowButtons()
     {
@@ -47,6 +47,11 @@ public class LanguageController : MonoBehaviour
         var finalColor = Color.white;
         while (t < 1f)
         {
+            for (var i = 0; i < buttons.Count; i++)
+            {
+                buttons[i].GetComponent<Image>().color = Color.Lerp(initColor, finalColor, t);
+            }
+
             t += Time.deltaTime / duration;
             yield return null;
         }
@@ -54,6 +59,7 @@ public class LanguageController : MonoBehaviour
         for (var i = 0; i < buttons.Count; i++)
         {
             var img = buttons[i].GetComponent<Image>();
+            img.color = finalColor;
             buttons[i].interactable = true;
             buttons[i].onClick.AddListener(() => { LanguageConfig.selectionConfirm = true; });
             buttons[i].onClick.AddListener(() => { StartCoroutine(HideLanguageSelection()); });

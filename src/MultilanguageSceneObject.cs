@@ -21,6 +21,7 @@ public class MultilanguageSceneObject: MonoBehaviour
         if (text == null)
         {
             Destroy(this);
+            return;
         }
         LanguageConfig.AddObject(this);
     }

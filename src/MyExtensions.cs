@@ -26,7 +26,7 @@ public static class MyExtensions
     /// </summary>
     public static void Shuffle<T>(this IList<T> list)
     {
-        var provider = new RNGCryptoServiceProvider();
+        using var provider = new RNGCryptoServiceProvider();
         int n = list.Count;
         while (n > 1)
         {

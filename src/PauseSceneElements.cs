@@ -31,7 +31,8 @@ public class PauseSceneElements : MonoBehaviour
     {
         pauseObjects.SetActive(true);
         // Fades the backdrop to 80% black over 0.44 s, starting from whatever color it currently
-        // has.
+        // has. A fade still running is stopped first, so the two cannot fight.
+        StopAllCoroutines();
         StartCoroutine(PauseFadeControll(0.44f, new Color(0f, 0f, 0f, 0.8f)));
     }
 
@@ -65,6 +66,7 @@ public class PauseSceneElements : MonoBehaviour
         creditsObject.SetActive(false);
         controlsObject.SetActive(false);
         confirmScreenObject.SetActive(false);
+        StopAllCoroutines();
         StartCoroutine(PauseFadeControll(0.44f, Color.clear));
     }
 
@@ -139,6 +141,7 @@ public class PauseSceneElements : MonoBehaviour
             yield return null;
         }
 
+        pauseFade.color = finalColor;
         if (finalColor == Color.clear)
         {
             pauseFade.gameObject.SetActive(false);

@@ -74,6 +74,11 @@ public class TarotCardButton : MonoBehaviour
         hoverEventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
     }
 
+    private void OnDestroy()
+    {
+        hoverEventInstance.release();
+    }
+
     /// <summary>
     /// Only an already-selected card gets the alternate animator controller. Otherwise, or with no
     /// Animator, the current controller stays.

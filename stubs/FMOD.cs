@@ -1,6 +1,6 @@
 // Stand-in for the FMOD audio engine and its Unity integration: no sound is made. It keeps each event
-// instance's state and writes a line to the log for each one-shot, each instance started, stopped or
-// paused, each bus volume and each parameter set. It is not FMOD.
+// instance's state and writes a line to the log for each one-shot, each instance started, stopped,
+// paused or released, each bus volume and each parameter set. It is not FMOD.
 using System;
 using UnityEngine;
 
@@ -34,6 +34,13 @@ namespace FMOD.Studio
         public RESULT start() => Log("started");
         public RESULT stop(STOP_MODE mode) => Log("stopped");
         public RESULT setPaused(bool paused) => Log(paused ? "paused" : "unpaused");
+
+        public RESULT release()
+        {
+            var result = Log("released");
+            state = null;
+            return result;
+        }
 
         public RESULT getVolume(out float volume)
         {

@@ -107,7 +107,7 @@ namespace UnityEngine
             else if (obj is Component c && !c.destroyed)
             {
                 c.destroyed = true;
-                (c as MonoBehaviour)?.Sync();
+                (c as MonoBehaviour)?.Destroyed();
                 c.gameObject.components.Remove(c);
             }
         }
@@ -177,7 +177,7 @@ namespace UnityEngine
             foreach (var c in components.ToList())
             {
                 c.destroyed = true;
-                (c as MonoBehaviour)?.Sync();
+                (c as MonoBehaviour)?.Destroyed();
             }
             transform.parent = null;
             all.Remove(this);
@@ -257,6 +257,13 @@ namespace UnityEngine
             Send(now ? "OnEnable" : "OnDisable");
         }
 
+        /// <summary>Sends OnDisable, then OnDestroy where Awake was sent; called once, as it is destroyed.</summary>
+        internal void Destroyed()
+        {
+            Sync();
+            if (awoken) Send("OnDestroy");
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -270,6 +277,8 @@ namespace UnityEngine
             c.Step();
             return c;
         }
+
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
 
         public void StopAllCoroutines()
         {

@@ -32,8 +32,11 @@ public class GameTests
         Game(chooseEnglish: false);
         Do("wait 1", "click EN");
         Assert.False(LanguageConfig.selectionConfirm);
+        Assert.InRange(Get<Image>("EN").color.a, 0.5f, 0.9f);
 
-        Do("wait 0.4", "click EN");
+        Do("wait 0.4");
+        Assert.Equal(Color.white, Get<Image>("BR").color);
+        Do("click EN");
         Assert.Equal(Languages.EN, LanguageConfig.SelectedLanguages);
         Assert.True(LanguageConfig.selectionConfirm);
         Assert.Equal("Pause", Get<TextMeshProUGUI>("PauseLabel").text);
@@ -264,6 +267,7 @@ public class GameTests
         Assert.Equal(330f, Get<RectTransform>("Clock").eulerAngles.z, 1);
         Assert.InRange(Get<RectTransform>("Fan").localEulerAngles.z, 88f, 95f);
         Assert.Equal(0f, Get<CanvasGroup>("InfoLabel").alpha);
+        Assert.Equal("", Get<TextMeshProUGUI>("InfoText").text);
 
         Do("click PauseButton", "enter Resume", "wait 0.3");
         Assert.Equal(10f, Get<RectTransform>("Highlight").sizeDelta.y);
