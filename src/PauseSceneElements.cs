@@ -108,7 +108,7 @@ public class PauseSceneElements : MonoBehaviour
     }
 
     /// <summary>
-    /// Fades the master overlay from transparent toward black along fadeCurve. Nothing here hides
+    /// Fades the master overlay from transparent to black along fadeCurve. Nothing here hides
     /// it again. OnEnable is what deactivates it.
     /// </summary>
     public IEnumerator MasterDarkenMasterFade(float duration)
@@ -124,6 +124,8 @@ public class PauseSceneElements : MonoBehaviour
             t += Time.deltaTime / duration;
             yield return null;
         }
+
+        masterFade.color = finalColor;
     }
     /// <summary>
     /// Only a fade to fully clear deactivates the backdrop afterwards so it stops covering the
