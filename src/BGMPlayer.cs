@@ -74,7 +74,6 @@ public class BGMPlayer : MonoBehaviour
             var volume = Mathf.Lerp(initVol, 0f, t);
             musicEventInstance.setVolume(volume);
             yield return new WaitForEndOfFrame();
-            musicEventInstance.getVolume(out var x);
         }
         // Pins the exact end value, because the last lerp step can stop short of or overshoot the
         // target.
@@ -102,7 +101,6 @@ public class BGMPlayer : MonoBehaviour
             var volume = Mathf.Lerp(initVol, baseVolume, t);
             musicEventInstance.setVolume(volume);
             yield return new WaitForEndOfFrame();
-            musicEventInstance.getVolume(out var x);
         }
         musicEventInstance.setVolume(baseVolume);
     }
@@ -112,15 +110,14 @@ public class BGMPlayer : MonoBehaviour
         // Resets the global parameter to 0 and sets it to 1 one second later, so the change to 1
         // registers even when it was already 1.
         RuntimeManager.StudioSystem.setParameterByName(radioParam, 0f, true);
-        StartCoroutine(WaitForAFrame(() =>
+        StartCoroutine(WaitForASecond(() =>
         {
             RuntimeManager.StudioSystem.setParameterByName(radioParam, 1f, true);
         }));
     }
 
-    private IEnumerator WaitForAFrame(UnityAction action)
+    private IEnumerator WaitForASecond(UnityAction action)
     {
-        // Despite the method name, this waits one second rather than one frame.
         yield return new WaitForSeconds(1f);
         action();
     }
