@@ -238,14 +238,14 @@ public class DeckManager : MonoBehaviour
             }
 
             var rt = deck[i].GetComponent<RectTransform>();
-            rt.DORotate(Vector3.forward * 0f, highlightDuration);
+            rt.DORotate(Vector3.zero, highlightDuration);
             // Unselected cards pile back at the right edge while the chosen one goes to the centre
             // and grows.
             rt.DOAnchorPosX(xPosLimit, highlightDuration);
         }
         
         var selectedRT = selectedCard.GetComponent<RectTransform>();
-        selectedRT.DORotate(Vector3.forward * 0f, highlightDuration);
+        selectedRT.DORotate(Vector3.zero, highlightDuration);
         selectedRT.DOAnchorPos(Vector3.zero, highlightDuration);
         // Only the scale tween marks completion; the move and rotation share its duration.
         selectedRT.DOScale(largeScale, highlightDuration).OnComplete(() => done = true);

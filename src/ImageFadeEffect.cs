@@ -35,7 +35,7 @@ public class ImageFadeEffect : MonoBehaviour
     {
         tweenComplete = false;
         // Starts from fully opaque no matter the current alpha.
-        image.color = new Color(1f, 1f, 1f, 1f);
+        image.color = Color.white;
         image?.DOFade(0f, fadeOutDuration).OnComplete(() =>
              {
                  tweenComplete = true;

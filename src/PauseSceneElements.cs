@@ -115,7 +115,7 @@ public class PauseSceneElements : MonoBehaviour
     {
         masterFadeObject.SetActive(true);
         masterFade.gameObject.SetActive(true);
-        var initColor = new Color(0f, 0f, 0f, 0f);
+        var initColor = Color.clear;
         var finalColor = Color.black;
         float t = 0f;
         while (t < 1f)
