@@ -31,10 +31,8 @@ public class Card : MonoBehaviour
     /// </summary>
     private void GetMaterial()
     {
-        var originalMat = cardImage.material;
-        var mat = new Material(originalMat);
+        mat = new Material(cardImage.material);
         cardImage.material = mat;
-        this.mat = mat;
     }
 
     public void SetCardMaterialBack()

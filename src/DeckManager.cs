@@ -190,7 +190,7 @@ public class DeckManager : MonoBehaviour
             var element = deck[i].GetComponent<RectTransform>();
             // Spreads cards evenly from +xPosLimit to -xPosLimit. With 6 cards and xPosLimit 500:
             // 500, 300, 100, -100, -300, -500. A one-card deck would divide by zero.
-            var xPos = xPosLimit - 2f * xPosLimit * i / ((float)deck.Count - 1);
+            var xPos = xPosLimit - 2f * xPosLimit * i / (deck.Count - 1);
             element.DORotate(Vector3.forward * Random.Range(-1f, 1f), openDuration);
             // Every tween shares the same duration, so the first finisher marking done is close
             // enough to all finishing.
