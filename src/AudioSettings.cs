@@ -22,35 +22,35 @@ public class AudioSettings : MonoBehaviour
     private void Start()
     {
         Master = RuntimeManager.GetBus("bus:/Master");
-        var vol = 1f;
+        var masterVolume = 1f;
         if (PlayerPrefs.HasKey(MASTER_MIXER))
         {
-            vol = PlayerPrefs.GetFloat(MASTER_MIXER, 1f);
+            masterVolume = PlayerPrefs.GetFloat(MASTER_MIXER, 1f);
         }
         // Setting the slider value can fire its change listener, so the saved value is written
         // back to PlayerPrefs before the explicit call below applies it to the bus.
-        masterVolumeSlider.value = vol;
-        SetMasterVolume(vol);
+        masterVolumeSlider.value = masterVolume;
+        SetMasterVolume(masterVolume);
         
         // The bus path must match the FMOD project's bus name exactly, including the accented
         // character.
         Music = RuntimeManager.GetBus("bus:/Master/Música");
-        var vol2 = 1f;
+        var musicVolume = 1f;
         if (PlayerPrefs.HasKey(MUSIC_MIXER))
         {
-            vol2 = PlayerPrefs.GetFloat(MUSIC_MIXER, 1f);
+            musicVolume = PlayerPrefs.GetFloat(MUSIC_MIXER, 1f);
         }
-        musicVolumeSlider.value = vol2;
-        SetMusicVolume(vol2);
+        musicVolumeSlider.value = musicVolume;
+        SetMusicVolume(musicVolume);
         
         SFX = RuntimeManager.GetBus("bus:/Master/SFX");
-        var vol3 = 1f;
+        var sfxVolume = 1f;
         if (PlayerPrefs.HasKey(SFX_MIXER))
         {
-            vol3 = PlayerPrefs.GetFloat(SFX_MIXER, 1f);
+            sfxVolume = PlayerPrefs.GetFloat(SFX_MIXER, 1f);
         }
-        sfxVolumeSlider.value = vol3;
-        SetSFXVolume(vol3);
+        sfxVolumeSlider.value = sfxVolume;
+        SetSFXVolume(sfxVolume);
     }
     
     /// <summary>

@@ -42,15 +42,15 @@ public class SelectableComponent : MonoBehaviour
     private bool IsPointerOverObject(Vector2 touchPosition)
     {
         //Set up the new Pointer Event
-        var m_PointerEventData = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        var pointerEventData = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
         //Set the Pointer Event Position to the given screen position
-        m_PointerEventData.position = touchPosition;
+        pointerEventData.position = touchPosition;
 
         //Create a list of Raycast Results
         var results = new System.Collections.Generic.List<UnityEngine.EventSystems.RaycastResult>();
 
         //Raycast using all raycasters of the current event system
-        UnityEngine.EventSystems.EventSystem.current.RaycastAll(m_PointerEventData, results);
+        UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointerEventData, results);
 
         //Check whether any result hit this GameObject
         foreach (var result in results)

@@ -75,9 +75,9 @@ public class SteamAchievements : MonoBehaviour
         }
     }
 
-   static bool TestSteamAchievement(string API_Index)
+   static bool TestSteamAchievement(string codeName)
     {
-        SteamUserStats.GetAchievement(API_Index, out bool completed);
+        SteamUserStats.GetAchievement(codeName, out bool completed);
         return completed;
     }
 }
